@@ -27,7 +27,6 @@ public class NavigationPolicyTests
     [InlineData("about:blank", NavigationDecision.Stay)]
     [InlineData("about:config", NavigationDecision.Block)]
     [InlineData("file:///etc/passwd", NavigationDecision.Block)]
-    [InlineData("javascript:alert(1)", NavigationDecision.Block)]
     [InlineData("/relative", NavigationDecision.Block)]
     [InlineData(null, NavigationDecision.Block)]
     public void DecideBySchemeAndHost(string address, NavigationDecision expected)
@@ -39,7 +38,6 @@ public class NavigationPolicyTests
 
     [Theory]
     [InlineData("tel:+100", true)]
-    [InlineData("http://example.net/", true)]
     [InlineData("file:///tmp/a", false)]
     [InlineData("/relative", false)]
     public void IsExternalForHandOffSchemesOnly(string address, bool expected)

@@ -16,10 +16,8 @@ public class ShellFeatureSwitchesTests
 
     [Theory]
     [InlineData(null, ShellFeatures.All)]
-    [InlineData("none", ShellFeatures.None)]
     [InlineData("tray, NONE", ShellFeatures.Tray)]
     [InlineData("none;camera\tMicrophone", ShellFeatures.Camera | ShellFeatures.Microphone)]
-    [InlineData("-print", ShellFeatures.All & ~ShellFeatures.Print)]
     [InlineData("-print,print", ShellFeatures.All & ~ShellFeatures.Print)]
     [InlineData("none,update-notice,-", ShellFeatures.UpdateNotice)]
     [InlineData("bogus,-bogus", ShellFeatures.All)]

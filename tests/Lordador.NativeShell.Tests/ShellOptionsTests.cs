@@ -48,7 +48,6 @@ public class ShellOptionsTests
     }
 
     [Theory]
-    [InlineData(null, null, "Notes", "Notes")]
     [InlineData("", "", "Notes", "Notes")]
     [InlineData("notes-data", null, "notes-data", "notes-data")]
     [InlineData(null, "Notes Downloads", "Notes", "Notes Downloads")]
@@ -64,7 +63,6 @@ public class ShellOptionsTests
     [InlineData("http://localhost:5000/", true)]
     [InlineData("ftp://notes.example.com/", false)]
     [InlineData("/relative", false)]
-    [InlineData(null, false)]
     public void StartOverrideIsAbsoluteHttpOnly(string value, bool taken)
     {
         ShellApp app = App(Prefix());

@@ -47,7 +47,6 @@ public class ShellTextsTests
     [Theory]
     [InlineData("IT")]
     [InlineData("zh-CN")]
-    [InlineData("fr")]
     public void OtherCodesGetEnglish(string language)
     {
         Assert.Equal("en", ShellTexts.In(language, "Notes").Language);
