@@ -20,12 +20,12 @@ public static class OfflinePage
     public static string Render(ShellOptions options, bool? dark)
     {
         ShellTexts texts = options.Texts;
-        ShellPalette light = options.App.Light;
-        ShellPalette shadow = options.App.Dark;
+        ShellPalette lightPalette = options.App.Light;
+        ShellPalette darkPalette = options.App.Dark;
 
         // Null means no explicit preference, so the page carries both palettes and lets the
         // browser choose.
-        ShellPalette? explicitPalette = dark is null ? null : dark.Value ? shadow : light;
+        ShellPalette explicitPalette = dark is null ? null : dark.Value ? darkPalette : lightPalette;
         string scheme = dark is null ? "light dark" : dark.Value ? "dark" : "light";
 
         // An explicit answer needs one set of colours; left to the browser both are needed, so the
@@ -33,9 +33,9 @@ public static class OfflinePage
         string colours = explicitPalette is { } fixedPalette
             ? Palette("body", fixedPalette)
             : $$"""
-              {{Palette("body", light)}}
+              {{Palette("body", lightPalette)}}
                 @media (prefers-color-scheme: dark) {
-                {{Palette("body", shadow)}}
+                {{Palette("body", darkPalette)}}
                 }
               """;
 
