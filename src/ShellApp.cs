@@ -100,7 +100,7 @@ public class ShellApp
     public string[] StayDomains { get; init; } = [];
 
     /// <summary>The title bar's colour.</summary>
-    public Color Bar { get; init; } = Avalonia.Media.Colors.White;
+    public Color Bar { get; init; } = Colors.White;
 
     public ShellPalette Light { get; init; } = ShellPalette.DefaultLight;
 
@@ -180,11 +180,11 @@ public static class ShellFeatureSwitches
     }
 
     /// <summary>The declaration a package carried, or everything when none did.</summary>
-    public static ShellFeatures From(System.Reflection.Assembly assembly)
+    public static ShellFeatures From(Assembly assembly)
     {
         // A null assembly or a missing key gives a null value, which Parse treats as everything
         // enabled.
-        string value = assembly?.GetCustomAttributes<System.Reflection.AssemblyMetadataAttribute>()
+        string value = assembly?.GetCustomAttributes<AssemblyMetadataAttribute>()
             .FirstOrDefault(attribute => attribute.Key == MetadataKey)?.Value;
 
         return Parse(value);
